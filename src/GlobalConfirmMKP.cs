@@ -4,7 +4,6 @@ using System.Net.Mail;
 using System.Data;
 using Entitis.Model.Marketplace;
 using Entitis.Model.Marketplace.mdlCSSRS;
-using Entitis.Model.Marketplace.mdlRefacciones;
 using MySqlConnector;
 using Global_Conexion;
 using Newtonsoft.Json.Linq;
