@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using Global_Conexion;
 using MySqlConnector;
 using Xunit;
@@ -33,6 +34,13 @@ namespace Entitis.Tests
         public static int Cuenta(string tabla, string so)
         {
             return int.Parse(Valor("SELECT COUNT(*) FROM " + tabla + " WHERE sale_order_id=@so", ("@so", so)));
+        }
+
+        /// <summary>The carrier statuses recorded for the order, in the order they were written.</summary>
+        public static string Historia(string so)
+        {
+            DataTable tabla = new clsConexion().TraeDataTable("SELECT status_name FROM sale_order_tracking_history WHERE sale_order_id=@so ORDER BY sale_order_tracking_history_id", Parametros(new[] { ("@so", (object)so) }), CommandType.Text);
+            return string.Join(",", tabla.AsEnumerable().Select(r => r[0].ToString()));
         }
 
         /// <summary>Replaces the order so: its header, one detail, and one label per tracking number.</summary>

@@ -52,7 +52,7 @@ namespace Entitis.Model.Paquetera.Castores.Model
                         tracking_numbers = new List<string> { tracking_number }
                     };
 
-                    rest.AddBody(rq);
+                    rest.AddJsonBody(rq);
 
                     var response = cliente.Execute(rest);
 

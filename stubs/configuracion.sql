@@ -1,0 +1,28 @@
+-- Settings rows (m_configuration) that point the library at the replacement service in stubs/,
+-- started on http://127.0.0.1:5080; the keys and tokens are the ones stubs/datos.json accepts.
+INSERT INTO m_configuration (name, value) VALUES
+('ENDPOINT_AMPM_TRACKING', 'http://127.0.0.1:5080/ampm/rastreo'),
+('TOKEN_AMPM', 'clave-ampm'),
+('ACCOUNT_AMPM', '1001'),
+('ENDPOINT_MOVIMIENTOS_CASTORES', 'http://127.0.0.1:5080/castores/movimientos'),
+('TOKEN_CASTORES', 'token-castores'),
+('ENDPOINT_99MINUTOS', 'http://127.0.0.1:5080/99min/'),
+('ENDPOINT_99MINUTOS_APIKEY', 'apikey-99min'),
+('ENDPOINT_TRES_GUERRAS_TRACKING', 'http://127.0.0.1:5080/tresguerras/rastreo'),
+('USERNAME_TRES_GUERRAS', 'usuario-tg'),
+('PASSWORD_TRES_GUERRAS', 'clave-tg'),
+('ENPOINT_CODIGO_ENVIO', 'http://127.0.0.1:5080/codigoenvio/'),
+('APPID_CODIGO_ENVIO', 'appid-codigo'),
+('AUTHORIZATION_CODIGO_ENVIO', 'clave-codigo'),
+('TOKEN_T1ENVIOS', 'token-t1'),
+('ENDPOINT_T1ENVIOS_REFRESH_TOKEN', 'http://127.0.0.1:5080/t1/token'),
+('CLIENT_SECRET_T1ENVIOS', 'secreto-t1'),
+('USERNAME_T1ENVIOS', 'usuario-t1'),
+('PASSWORD_T1ENVIOS', 'clave-t1'),
+('RASTREO_T1ENVIOS', 'http://127.0.0.1:5080/t1/rastreo/@guia'),
+('ENDPOINT_ENVIOCLICK_TRACKING', 'http://127.0.0.1:5080/envioclick/track'),
+('APIKEY_ENVIOCLICK', 'apikey-envioclick'),
+('ID_CARRIER_ENVIOCLICK_DHL', '5'),
+('ENDPOINT_ESTAFETA_TRACKING', 'http://127.0.0.1:5080/estafeta/rastreo/'),
+('APIKEY_ESTAFETA', 'apikey-estafeta')
+ON DUPLICATE KEY UPDATE value = VALUES(value);
