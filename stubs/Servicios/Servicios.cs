@@ -61,6 +61,7 @@ namespace Servicios
             var datos = JsonSerializer.Deserialize<Datos>(File.ReadAllText(archivo));
             var app = builder.Build();
             Paqueteras.Mapea(app, datos);
+            Marketplaces.Mapea(app, datos);
             return app;
         }
 
