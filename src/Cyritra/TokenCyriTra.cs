@@ -27,6 +27,7 @@ namespace Entitis.Cyritra
     {
 
         [JsonPropertyName("folio")]
+        [Newtonsoft.Json.JsonProperty("folio")]
         public string numOrden { get; set; }
 
         [JsonPropertyName("estado")]

@@ -38,9 +38,9 @@ namespace Entitis.Model.Marketplace.mdlCSSRS
         }
 
         /// <summary>
-        /// Requests a token with a form-encoded password grant and keeps it only in Token, without
-        /// writing it to m_configuration. Returns the parsed reply, or null when the request or
-        /// parsing throws; the status code is not checked.
+        /// Requests a token with a form-encoded password grant and stores it in Token and in
+        /// ACCESS_TOKEN_CLAROSHOP, where the next Login reads it. Returns the parsed reply, or null
+        /// when the request or parsing throws; the status code is not checked.
         /// </summary>
         public ResponseTokenCSSRS newtoken()
         {
@@ -71,6 +71,12 @@ namespace Entitis.Model.Marketplace.mdlCSSRS
                 ResponseTokenCSSRS resTracking = JsonConvert.DeserializeObject<ResponseTokenCSSRS>(response.Content);
                 Token = resTracking.access_token;
 
+                clc.EjecutarConsulta("UPDATE m_configuration set value = @accesstoken, date_upd = @date_upd WHERE `name` = 'ACCESS_TOKEN_CLAROSHOP'", new MySqlParameter[]
+                {
+                    new MySqlParameter("@accesstoken", resTracking.access_token),
+                    new MySqlParameter("@date_upd", DateTime.Now)
+                }, CommandType.Text);
+
                 return resTracking;
             }
             catch (Exception e)
@@ -81,9 +87,9 @@ namespace Entitis.Model.Marketplace.mdlCSSRS
         }
 
         /// <summary>
-        /// Posts a status of "entregado" for the order and, whenever a post returns 200, refreshes
-        /// the stored shipping status through GetOrder. Errors, including a too-short reference,
-        /// are only logged.
+        /// Posts a status of "entregado" for the order and, once a post returns 200, refreshes the
+        /// stored shipping status through GetOrder and stops. Errors, including a too-short
+        /// reference, are only logged.
         /// </summary>
         public void ConfirmTracking(string canal, string reference, string tracking, string so)
         {
@@ -116,8 +122,7 @@ namespace Entitis.Model.Marketplace.mdlCSSRS
                 int intentos = 0;
                 int maxintentos = 3;
 
-                // The loop has no break, so all three passes post the confirmation, waiting one
-                // second before each.
+                // Each pass waits one second before posting; the first confirmed pass ends the loop.
                 while (intentos < maxintentos)
                 {
                     System.Threading.Thread.Sleep(1000);
@@ -142,6 +147,7 @@ namespace Entitis.Model.Marketplace.mdlCSSRS
                     {
                         log.EscribeLog("Se confirm");
                         GetOrder(reference, so, canal);
+                        break;
                     }
                     else
                     {

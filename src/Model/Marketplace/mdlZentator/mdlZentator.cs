@@ -1,7 +1,7 @@
 /*
  * Confirms delivery of an order with a marketplace and records the result locally. Login loads the
- * bearer token from m_configuration into Token, which both ConfirmDelivered and GetOrder send, so
- * Login must run first. ConfirmDelivered issues the delivery PUT and logs the reply through
+ * bearer token and the service's base URL from m_configuration into Token and Url, which both
+ * ConfirmDelivered and GetOrder use, so Login must run first. ConfirmDelivered issues the delivery PUT and logs the reply through
  * clsLog. GetOrder fetches the order as a clsPedidoZentator. ActualizaEstatus uses that object to
  * update the order header, detail and tracking tables and to append a history row through
  * AddTrackingHistory_Status_.
@@ -19,11 +19,12 @@ namespace Entitis.Model.Marketplace.mdlZentator
     public class mdlZentator
     {
         public String Token { get; set; }
+        public String Url { get; set; }
 
         /// <summary>
-        /// Reads the token from the ENDPOINT_EK_TOKEN row; any failure, including a missing row, is
-        /// swallowed and leaves "0" as the token, so later calls still send an Authorization
-        /// header.
+        /// Reads the token from the ENDPOINT_EK_TOKEN row and the base URL from the ENDPOINT_EK row;
+        /// any failure, including a missing row, is swallowed and leaves "0" as the token, so later
+        /// calls still send an Authorization header.
         /// </summary>
         public string Login()
         {
@@ -33,6 +34,7 @@ namespace Entitis.Model.Marketplace.mdlZentator
                 DataRow dr = loConexion.TraeDataTable("SELECT value FROM m_configuration WHERE name = 'ENDPOINT_EK_TOKEN'", new MySqlParameter[0], CommandType.Text).Rows[0];
 
                 Token = dr["value"].ToString();
+                Url = loConexion.TraeDataTable("SELECT value FROM m_configuration WHERE name = 'ENDPOINT_EK'", new MySqlParameter[0], CommandType.Text).Rows[0]["value"].ToString();
             }
             catch (Exception)
             {
@@ -54,7 +56,7 @@ namespace Entitis.Model.Marketplace.mdlZentator
                 // The order segment uses the 15-character prefix while the invoice segment uses
                 // the whole pedido; a 20-character pedido gives its first 15 characters in the
                 // order path and "inv-" plus all 20 as the invoice id.
-                url = "https://zentator.mysellercenter.com/sellercenter/api/v1/orders/" + ron + "/invoice/inv-" + pedido + "/tracking";
+                url = Url + "orders/" + ron + "/invoice/inv-" + pedido + "/tracking";
 
                 var client = new RestClient(url);
                 var request = new RestRequest(System.String.Empty, Method.PUT);
@@ -84,7 +86,7 @@ namespace Entitis.Model.Marketplace.mdlZentator
 
             try
             {
-                string url = "https://zentator.mysellercenter.com/sellercenter/api/v1/orders/" + pedido;
+                string url = Url + "orders/" + pedido;
 
                 var client = new RestClient(url);
                 var request = new RestRequest(System.String.Empty, Method.GET);
@@ -136,7 +138,7 @@ namespace Entitis.Model.Marketplace.mdlZentator
 
                     // The status argument goes in as estatus and pedido.status as status_api, with
                     // the whole order serialized to JSON as the response text.
-                    AddTrackingHistory_Status_(so, status, pedido.status, "https://zentator.mysellercenter.com/sellercenter/api/v1/orders/" + ron,JsonConvert.SerializeObject(pedido), ron, tracking_number, "GetOrder_EK confirmacion Entregado","Pruebas iniciales");
+                    AddTrackingHistory_Status_(so, status, pedido.status, Url + "orders/" + ron,JsonConvert.SerializeObject(pedido), ron, tracking_number, "GetOrder_EK confirmacion Entregado","Pruebas iniciales");
                     result = 1;
                 }
                 else
