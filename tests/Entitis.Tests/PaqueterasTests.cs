@@ -86,12 +86,62 @@ namespace Entitis.Tests
             Assert.Null(t1.StatusTI("299999999"));
         }
 
+        [Fact]
+        public void DHL_RecordsEachEventAndConfirmsWithCyritraOnDelivery()
+        {
+            PedidoEmbarcado("T-3001", "DHLT000001");
+            Servicio.Rastrea("DHL", "DHLT000001", "T-3001", "REF-T-3001");
+
+            Assert.Equal("PICKED UP,Delivered", Bd.Historia("T-3001"));
+            Assert.Equal("Delivered", Bd.Valor("SELECT shipping_status FROM sale_order_header WHERE sale_order_id=@so", ("@so", "T-3001")));
+            Assert.Equal(1, Bd.Cuenta("pcg_request", "T-3001"));
+        }
+
+        [Fact]
+        public void DHL_GuiaWithoutEventsRecordsCreate()
+        {
+            PedidoEmbarcado("T-3002", "DHLT000002");
+            Servicio.Rastrea("DHL", "DHLT000002", "T-3002", "REF-T-3002");
+
+            Assert.Equal("CREATE", Bd.Historia("T-3002"));
+        }
+
+        [Fact]
+        public void Envioclick_StatusNamesTheDeliveredEventAndPassesOthersThrough()
+        {
+            var pe = new Entitis.Model.Paquetera.Paquetexpress.Model.mdlPE();
+
+            Assert.Equal("Delivered", pe.Status("DELIVERED"));
+            Assert.Equal("PICKED UP", pe.Status("PICKED UP"));
+        }
+
+        [Fact]
+        public void Estafeta_RecordsTheMovementsUpToDelivered()
+        {
+            PedidoEmbarcado("T-3003", "ESTT0000001");
+            Servicio.Rastrea("Estafeta", "ESTT0000001", "T-3003", "REF-T-3003");
+
+            Assert.Equal("Recolectado,Delivered", Bd.Historia("T-3003"));
+            Assert.Equal(new DateTime(2026, 11, 2, 14, 30, 0).ToString(), Bd.Valor("SELECT carrier_date_tracking FROM sale_order_header WHERE sale_order_id=@so", ("@so", "T-3003")));
+        }
+
+        [Fact]
+        public void Estafeta_SingleMovementRecordsCreate()
+        {
+            PedidoEmbarcado("T-3004", "ESTT0000002");
+            Servicio.Rastrea("Estafeta", "ESTT0000002", "T-3004", "REF-T-3004");
+
+            Assert.Equal("CREATE", Bd.Historia("T-3004"));
+        }
+
         [Theory]
         [InlineData("AMPM", "AMPMT999999", "Error al consultar estatus AMPM.")]
         [InlineData("Castores", "7999999999901", "Error al consultar estatus Castores")]
         [InlineData("99Minutos", "99MT999999", "Error al consultar estatus 99 Min")]
         [InlineData("TresGuerras", "TGT99999999", "Error al consultar estatus Tres Guerras.")]
         [InlineData("CodigoEnvio", "CET99999", "Error al consultar estatus Codigo Envio")]
+        [InlineData("DHL", "DHLT999999", "Error al consultar estatus DHL")]
+        [InlineData("Estafeta", "ESTT9999999", "Error al consultar estatus Estafeta")]
         public void UnknownGuia_LogsTheQueryErrorAndWritesNothing(string paquetera, string guia, string error)
         {
             PedidoEmbarcado("T-2099", guia);
