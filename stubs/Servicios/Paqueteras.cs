@@ -33,13 +33,14 @@ namespace Servicios
             {
                 if (!datos.Autorizado(req.Headers.Authorization))
                     return Results.Unauthorized();
-                var envios = cuerpo.GetProperty("tracking_numbers").EnumerateArray().Select(t => t.GetString())
-                    .Where(t => datos.Envio("Castores", t) != null)
+                var envios = cuerpo.GetProperty("tracking_numbers").EnumerateArray()
+                    .Select(t => (guia: t.GetString(), eventos: datos.Envio("Castores", t.GetString())))
+                    .Where(t => t.eventos != null)
                     .Select(t => new
                     {
-                        tracking_number = t,
-                        status = datos.Envio("Castores", t).Last().estado,
-                        shipment_history = datos.Envio("Castores", t).Select(e => new { status = e.estado, created_at = e.fecha.ToString("yyyy-MM-dd HH:mm:ss") })
+                        tracking_number = t.guia,
+                        status = t.eventos.Last().estado,
+                        shipment_history = t.eventos.Select(e => new { status = e.estado, created_at = e.fecha.ToString("yyyy-MM-dd HH:mm:ss") })
                     }).ToList();
                 return envios.Count == 0 ? Results.NotFound() : Results.Ok(new { status = "success", data = new { shipments = envios } });
             });
@@ -106,17 +107,17 @@ namespace Servicios
             {
                 if (!datos.Autorizado(req.Headers.Authorization))
                     return Results.Unauthorized();
-                var guias = cuerpo.GetProperty("trackingCodes").EnumerateArray().Select(t => t.GetString()).Where(t => datos.Envio("Envioclick", t) != null).ToList();
+                var guias = cuerpo.GetProperty("trackingCodes").EnumerateArray().Select(t => t.GetString())
+                    .Where(t => datos.Envio("Envioclick", t) != null).ToDictionary(t => t, t => datos.Envio("Envioclick", t));
                 if (guias.Count == 0)
                     return Results.Json(new { StatusMessages = "Tracking code not found" }, statusCode: 404);
-                var conEventos = guias.Where(g => datos.Envio("Envioclick", g).Count > 0);
                 return Results.Ok(new
                 {
                     StatusMessages = "OK",
                     Data = new
                     {
-                        Events = conEventos.ToDictionary(g => g, g => datos.Envio("Envioclick", g).AsEnumerable().Reverse().Select(e => new { EventDateTime = e.fecha, EventDescription = e.estado })),
-                        WithoutEvents = guias.Except(conEventos).ToDictionary(g => g, g => "Sin eventos")
+                        Events = guias.Where(g => g.Value.Count > 0).ToDictionary(g => g.Key, g => g.Value.AsEnumerable().Reverse().Select(e => new { EventDateTime = e.fecha, EventDescription = e.estado })),
+                        WithoutEvents = guias.Where(g => g.Value.Count == 0).ToDictionary(g => g.Key, g => "Sin eventos")
                     }
                 });
             });
