@@ -75,7 +75,7 @@ namespace Entitis
                 }, CommandType.Text).Rows[0]["status_name"].ToString();
                 return consulta;
             }
-            catch (Exception)
+            catch (IndexOutOfRangeException)
             {
                 return null;
             }
@@ -148,14 +148,15 @@ namespace Entitis
                     {//tanto para do Y dbs y dbt
                         if (type != "me1" && shipping_carrier == "Delivered" && shipping_status == "shipped" || type != "me1" && shipping_carrier == "ENTREGADO" && shipping_status == "shipped")
                         {
-                            UpdMerchantOrderHeader("shipping_status='shipped'", "sale_order_id=@sale_order_id", new MySqlParameter[] { new MySqlParameter("@sale_order_id", sale_order_id) });
+                            UpdMerchantOrderHeader("shipping_status='delivered'", "sale_order_id=@sale_order_id", new MySqlParameter[] { new MySqlParameter("@sale_order_id", sale_order_id) });
                         }
                     }
                 }
                 return estatus;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                new clsLog().EscribeLog("Error al validar la entrega: " + ex.Message);
                 return null;
             }
         }

@@ -29,17 +29,18 @@ namespace Entitis.Tests
         }
 
         [Theory]
-        [InlineData("Claroshop", "do", "T-4010", "CST004XYZ", "Entregado", 0)]
-        [InlineData("Dramelio", "do", "T-4012", "DRT-003", "delivered", 0)]
-        [InlineData("Cyritra", "do", "T-4003", "REF-T-4003", "Delivered", 1)]
-        [InlineData("Totalplay", "do", "T-4013", "TPT-002", "shipped", 1)]
-        [InlineData("Liverpool", "me1", "T-4014", "REF-T-4014", "delivered", 0)]
-        public void ValidaEntregado_ConfirmsWithTheCustomersMarketplace(string cliente, string type, string so, string referencia, string envio, int solicitudes)
+        [InlineData("Claroshop", "do", "", "T-4010", "CST004XYZ", "Entregado", 0)]
+        [InlineData("Dramelio", "do", "", "T-4012", "DRT-003", "delivered", 0)]
+        [InlineData("Cyritra", "do", "", "T-4003", "REF-T-4003", "Delivered", 1)]
+        [InlineData("Totalplay", "do", "", "T-4013", "TPT-002", "shipped", 1)]
+        [InlineData("Liverpool", "me1", "", "T-4014", "REF-T-4014", "delivered", 0)]
+        [InlineData("Liverpool", "do", "shipped", "T-4015", "REF-T-4015", "delivered", 0)]
+        public void ValidaEntregado_ConfirmsWithTheCustomersMarketplace(string cliente, string type, string shipping_status, string so, string referencia, string envio, int solicitudes)
         {
             Bd.Pedido(so, referencia, "GUIA4010");
             FijaConfiguracion("ACCESS_TOKEN_CLAROSHOP", "token-claroshop");
 
-            string resultado = new GlobalConfirmMKP().ValidaEntregado(new[] { "Delivered" }, "Delivered", "", type, cliente, "", "Delivered", "GUIA4010", DateTime.Now, "DHL", referencia, so, "CS", "9");
+            string resultado = new GlobalConfirmMKP().ValidaEntregado(new[] { "Delivered" }, "Delivered", "", type, cliente, shipping_status, "Delivered", "GUIA4010", DateTime.Now, "DHL", referencia, so, "CS", "9");
 
             Assert.Equal("Delivered", resultado);
             Assert.Equal(envio, Envio(so));
@@ -149,8 +150,8 @@ namespace Entitis.Tests
             Bd.Pedido("T-4041", "TPT-999", "GUIA4041");
             var totalplay = new mdlTotalPlay();
 
-            totalplay.ConfirmEntrega("TPT-001", "9", "T-4040");
-            totalplay.ConfirmEntrega("TPT-999", "9", "T-4041");
+            Assert.Equal("OK", totalplay.ConfirmEntrega("TPT-001", "9", "T-4040"));
+            Assert.Null(totalplay.ConfirmEntrega("TPT-999", "9", "T-4041"));
 
             Assert.Equal("OK", Bd.Valor("SELECT response_str FROM pcg_request WHERE sale_order_id=@so", ("@so", "T-4040")));
             Assert.Equal(0, Bd.Cuenta("pcg_request", "T-4041"));

@@ -58,7 +58,7 @@ namespace Entitis.Model.Marketplace.mdlTotalPlay
                                                 new MySqlParameter("@user_id",1),
                                     }, CommandType.Text);
 
-                   
+                    return mdlResponse.StatusDescription;
                 }
                 return null;
             }
