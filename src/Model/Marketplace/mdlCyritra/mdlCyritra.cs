@@ -102,9 +102,8 @@ namespace Entitis.Model.Marketplace.mdlCyritra
                     intentos++;
                     Dictionary<String, String> headers = new Dictionary<string, string>() { { "Authorization", "Bearer " + Token }, { "Content-Type", "application/json" } };
 
-                    // Pass 1 sends the sale order id so and pass 2 the marketplace reference. Pass
-                    // 3 matches no case, so res still holds the second reply and is checked again
-                    // without a new request.
+                    // Pass 1 sends the sale order id so; passes 2 and 3 send the marketplace
+                    // reference, so pass 3 retries it with a token refreshed after pass 2.
                     switch (intentos)
                     {
                         case 1:
@@ -118,6 +117,7 @@ namespace Entitis.Model.Marketplace.mdlCyritra
 
                             break;
                         case 2:
+                        case 3:
 
                             responseConfirmaCredi reqConfirmaCyriTra2 = new responseConfirmaCredi()
                             {
