@@ -69,7 +69,8 @@ namespace Servicios
                 if (eventos == null)
                     return Results.Json(new { Error = "No se encontro el talon " + talon }, statusCode: 404);
                 var estados = eventos.Select(e => new { estado = e.estado, fecha_corta = e.fecha.ToString("dd/MM/yyyy"), hora = e.fecha.ToString("HH:mm") }).ToList();
-                return Results.Ok(new { rastrear = talon, talon, ultimo_estado = new[] { estados.Last() }, detalle = new[] { new { TALON = talon } }, estados });
+                // A talón with one state so far has no event list, only its last state.
+                return Results.Ok(new { rastrear = talon, talon, ultimo_estado = new[] { estados.Last() }, detalle = new[] { new { TALON = talon } }, estados = estados.Skip(estados.Count == 1 ? 1 : 0) });
             });
 
             app.MapGet("/codigoenvio/{guia}", (string guia, string appId) =>

@@ -1,5 +1,6 @@
 using System;
 using Entitis.Model.Paquetera.T1.Model;
+using Entitis.Services._99Min;
 using Xunit;
 
 namespace Entitis.Tests
@@ -31,14 +32,14 @@ namespace Entitis.Tests
         }
 
         [Fact]
-        public void Castores_RecordsTheHistoryUnderTheGuiaWithoutItsLastTwoDigits()
+        public void Castores_RecordsTheHistoryUnderTheGuiaWithoutItsLastTwoDigitsAndClosesTheOrder()
         {
             PedidoEmbarcado("T-2002", "71000000001");
             Servicio.Rastrea("Castores", "7100000000101", "T-2002", "REF-T-2002");
 
             Assert.Equal("DOCUMENTADO,ENTREGADO", Bd.Historia("T-2002"));
             Assert.Equal("71000000001", Bd.Valor("SELECT tracking_number FROM sale_order_tracking_history WHERE sale_order_id=@so LIMIT 1", ("@so", "T-2002")));
-            Assert.Equal("ENTREGADO|11", Estado("T-2002"));
+            Assert.Equal("ENTREGADO|12", Estado("T-2002"));
         }
 
         [Fact]
@@ -52,6 +53,15 @@ namespace Entitis.Tests
         }
 
         [Fact]
+        public void NoventaYNueveMinutos_FromJsonReadsTheStatusResponse()
+        {
+            var respuesta = Welcome7.FromJson("[{\"tracking_number\":\"99MT000001\",\"status\":\"6\",\"events\":[{\"code\":\"6\",\"created\":\"2026-11-02T18:10:00Z\"}]}]");
+
+            Assert.Equal("99MT000001", respuesta[0].TrackingNumber);
+            Assert.Equal("6", respuesta[0].Events[0].Code);
+        }
+
+        [Fact]
         public void TresGuerras_RecordsTheStatesUpToDelivery()
         {
             PedidoEmbarcado("T-2004", "TGT00000001");
@@ -62,13 +72,22 @@ namespace Entitis.Tests
         }
 
         [Fact]
-        public void CodigoEnvio_RecordsTheHistoryOldestFirst()
+        public void TresGuerras_TalonWithoutEventListRecordsItsLastState()
+        {
+            PedidoEmbarcado("T-2006", "TGT00000002");
+            Servicio.Rastrea("TresGuerras", "TGT00000002", "T-2006", "REF-T-2006");
+
+            Assert.Equal("EMBARQUE DOCUMENTADO", Bd.Historia("T-2006"));
+        }
+
+        [Fact]
+        public void CodigoEnvio_RecordsTheHistoryOldestFirstAndClosesTheOrder()
         {
             PedidoEmbarcado("T-2005", "CET0000101");
             Servicio.Rastrea("CodigoEnvio", "CET0000101", "T-2005", "REF-T-2005");
 
             Assert.Equal("CREATED,INTRANSIT,DELIVERED", Bd.Historia("T-2005"));
-            Assert.Equal("DELIVERED|11", Estado("T-2005"));
+            Assert.Equal("DELIVERED|12", Estado("T-2005"));
         }
 
         [Fact]

@@ -7,12 +7,12 @@ namespace Entitis.Services._99Min
 {
     public class Welcome7
     {
-        public static Welcome7[] FromJson(string json) => JsonConvert.DeserializeObject<Welcome7[]>(json, Entitis.Services._99Min.Converter.Settings);
+        public static ClsRespuestaEstatus99Minutos[] FromJson(string json) => JsonConvert.DeserializeObject<ClsRespuestaEstatus99Minutos[]>(json, Entitis.Services._99Min.Converter.Settings);
     }
 
     public static class Serialize
     {
-        public static string ToJson(this Welcome7[] self) => JsonConvert.SerializeObject(self, Entitis.Services._99Min.Converter.Settings);
+        public static string ToJson(this ClsRespuestaEstatus99Minutos[] self) => JsonConvert.SerializeObject(self, Entitis.Services._99Min.Converter.Settings);
     }
 
     internal static class Converter

@@ -44,17 +44,13 @@ namespace Entitis.Model.Paquetera.Castores.Model
                             glbConf.ActualizaEstatus(clsLog, estatus, reference_order_number, sale_order_id, carrier_name, tracking_number_clave, fecha, type);
                             if (estatus == "ENTREGADO" )
                             {
-                                break;
-                            }
-                            else 
-                            {
                                 string check_embarque = glbConf.checkTrack_Emb(sale_order_id);
                                 string check_sku = glbConf.checkTrack(sale_order_id);
                                 if (shipment_type == "1" && estatus == "ENTREGADO" && int.Parse(check_sku) == 0 && int.Parse(check_embarque) != 0)
                                 {
                                     UtilsHerper UTILS = new UtilsHerper();
                                     string checksli = glbConf.checkSli(sale_order_id, "AMPM");
-                                    string check_count = glbConf.checkHeader(sale_order_id, tracking_number);
+                                    string check_count = glbConf.checkHeader(sale_order_id, tracking_number_clave);
                                     if (checksli == NumGuias && int.Parse(check_count) == 1)
                                     {
                                         UTILS.Status_final(sale_order_id);
@@ -71,6 +67,7 @@ namespace Entitis.Model.Paquetera.Castores.Model
                                     }
                                 }
 
+                                break;
                             }
 
                         }

@@ -74,10 +74,6 @@ namespace Entitis.Model.Paquetera.CodigoEnvio.Model
                             GlobalConf.ActualizaEstatus(clsLog, status, reference_order_number, sale_order_id, carrier_name, tracking_number, fecha, type);
                             if (status == "DELIVERED")
                             {
-                                break;
-                            }
-                            else
-                            {
                                 string check_embarque = GlobalConf.checkTrack_Emb(sale_order_id);
                                 string check_sku = GlobalConf.checkTrack(sale_order_id);
                                 if (shipment_type == "1" && status == "DELIVERED" && int.Parse(check_sku) == 0 && int.Parse(check_embarque) != 0)
@@ -102,6 +98,7 @@ namespace Entitis.Model.Paquetera.CodigoEnvio.Model
                                 }
 
 
+                                break;
                             }
 
                         }

@@ -48,7 +48,7 @@ namespace Entitis.Model.Paquetera.Tres_Guerras.Model
                     {
                         for (int i = 0; i < countUltimo_Estado; i++)
                         {                           
-                            string estados = tresGuerras.ultimo_estado[i].sucursal;                                         
+                            string estados = tresGuerras.ultimo_estado[i].estado;                                         
                             string fecha_corta = tresGuerras.ultimo_estado[i].fecha_corta;
                             string hora = tresGuerras.ultimo_estado[i].hora;
                             string fcreate = fecha_corta + " " + hora;

@@ -45,11 +45,7 @@ namespace Entitis.Model.Paquetera._99Min.Model
                             string[] status_entregado = new string[] { "Orden Entregada", "Orden Entregada Segundo Intento", "Orden Terminada en Tercer Intento", "Delivered" };
 
 
-                            if (status_entregado.Contains(status_paqueteria))
-                            {
-                                break;
-                            }
-                            else
+                            if (status_entregado.Contains(status))
                             {
                                 string check_embarque = GlobalConf.checkTrack_Emb(sale_order_id);
                                 string check_sku = GlobalConf.checkTrack(sale_order_id);
@@ -73,6 +69,7 @@ namespace Entitis.Model.Paquetera._99Min.Model
                                         break;
                                     }
                                 }
+                                break;
                             }
                         }
 
