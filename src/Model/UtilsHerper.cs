@@ -31,8 +31,9 @@ namespace Entitis.Model
 
                 return client.Execute(request);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                new Global_Conexion.clsLog().EscribeLog("Error en la peticion a " + url + ": " + ex.Message);
                 return null;
             }
         }

@@ -71,7 +71,7 @@ namespace Entitis.Model.Paquetera.Castores.Model
             }
             catch (Exception ex)
             {
-                clsLog.EscribeLog("Error al hacer la peticion de Status");
+                clsLog.EscribeLog("Error al hacer la peticion de Status: " + ex.Message);
                 return null;
             }
         }
