@@ -108,8 +108,9 @@ namespace Servicios
             {
                 if (!datos.Autorizado(req.Headers.Authorization))
                     return Results.Unauthorized();
-                var guias = cuerpo.GetProperty("trackingCodes").EnumerateArray().Select(t => t.GetString())
-                    .Where(t => datos.Envio("Envioclick", t) != null).ToDictionary(t => t, t => datos.Envio("Envioclick", t));
+                var guias = cuerpo.GetProperty("trackingCodes").EnumerateArray()
+                    .Select(t => (guia: t.GetString(), eventos: datos.Envio("Envioclick", t.GetString())))
+                    .Where(t => t.eventos != null).ToDictionary(t => t.guia, t => t.eventos);
                 if (guias.Count == 0)
                     return Results.Json(new { StatusMessages = "Tracking code not found" }, statusCode: 404);
                 return Results.Ok(new
