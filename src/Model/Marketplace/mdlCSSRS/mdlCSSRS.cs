@@ -153,7 +153,7 @@ namespace Entitis.Model.Marketplace.mdlCSSRS
                     {
                         // Unauthorized is matched on the reason text rather than on the numeric
                         // status code.
-                        if ((response.StatusDescription == "Unauthorized"))
+                        if (response.StatusDescription == "Unauthorized")
                         {
                             newtoken();
                         }

@@ -53,12 +53,12 @@ namespace Entitis.Model.Marketplace.mdlDramelio
             try
             {
                 // Traer info de la BD
-                var username = clc.TraeDataTable("SELECT value FROM m_configuration WHERE name = 'USERNAME_DRAMELIO';").Rows[0]["value"].ToString().ToString();
-                var password = clc.TraeDataTable("SELECT value FROM m_configuration WHERE name = 'PASSWORD_DRAMELIO';").Rows[0]["value"].ToString().ToString();
-                var authorization = clc.TraeDataTable("SELECT value FROM m_configuration WHERE name = 'AUTHORIZATION_DRAMELIO';").Rows[0]["value"].ToString().ToString();
+                var username = clc.TraeDataTable("SELECT value FROM m_configuration WHERE name = 'USERNAME_DRAMELIO';").Rows[0]["value"].ToString();
+                var password = clc.TraeDataTable("SELECT value FROM m_configuration WHERE name = 'PASSWORD_DRAMELIO';").Rows[0]["value"].ToString();
+                var authorization = clc.TraeDataTable("SELECT value FROM m_configuration WHERE name = 'AUTHORIZATION_DRAMELIO';").Rows[0]["value"].ToString();
                 // The login URL is a template whose @user and @password placeholders are replaced
                 // with the stored credentials, so they are sent in the URL rather than in a body.
-                var endpoint_login = clc.TraeDataTable("SELECT value FROM m_configuration WHERE name = 'ENDPOINT_DRAMELIO_URL';").Rows[0]["value"].ToString().ToString().Replace("@user", username).Replace("@password", password);
+                var endpoint_login = clc.TraeDataTable("SELECT value FROM m_configuration WHERE name = 'ENDPOINT_DRAMELIO_URL';").Rows[0]["value"].ToString().Replace("@user", username).Replace("@password", password);
 
                 Dictionary<String, String> headers = new Dictionary<string, string>() { { "Authorization", authorization } };
                 
@@ -104,7 +104,7 @@ namespace Entitis.Model.Marketplace.mdlDramelio
             try
             {
                 // Traer info de la BD
-                var endpoint_confirmation = clc.TraeDataTable("SELECT value FROM m_configuration WHERE name = 'ENDPOINT_DRAMELIO_ENTREGA';").Rows[0]["value"].ToString().ToString();
+                var endpoint_confirmation = clc.TraeDataTable("SELECT value FROM m_configuration WHERE name = 'ENDPOINT_DRAMELIO_ENTREGA';").Rows[0]["value"].ToString();
                 // The invoice id comes from the sale order: so "1234" gives "inv-1234", which
                 // replaces @invoice_id while the marketplace reference replaces @order_id.
                 String invoice_id = "inv-" + so;
@@ -171,7 +171,7 @@ namespace Entitis.Model.Marketplace.mdlDramelio
             try
             {
                 // Traer info de la BD
-                var endpoint = clc.TraeDataTable("SELECT value FROM m_configuration WHERE name = 'ENDPOINT_DRAMELIO';").Rows[0]["value"].ToString().ToString();
+                var endpoint = clc.TraeDataTable("SELECT value FROM m_configuration WHERE name = 'ENDPOINT_DRAMELIO';").Rows[0]["value"].ToString();
                 // The base endpoint needs a trailing slash for "orders/" to join correctly; a base
                 // ending in "/api/" with reference "A1" gives "/api/orders/A1".
                 var endpoint_url = endpoint + "orders/" + reference;

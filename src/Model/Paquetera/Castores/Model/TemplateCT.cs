@@ -40,7 +40,7 @@ namespace Entitis.Model.Paquetera.Castores.Model
                                 var mdlCre = new mdlCyritra();
                                 mdlCre.EntregaCyritra(sale_order_id, reference_order_number);
                             }
-                            string tracking_number_clave = tracking_number.Substring(0, (tracking_number.Length - 2));
+                            string tracking_number_clave = tracking_number.Substring(0, tracking_number.Length - 2);
                             glbConf.ActualizaEstatus(clsLog, estatus, reference_order_number, sale_order_id, carrier_name, tracking_number_clave, fecha, type);
                             if (estatus == "ENTREGADO" )
                             {
