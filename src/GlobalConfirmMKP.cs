@@ -27,7 +27,6 @@ namespace Entitis
 
         private void UpdMerchantOrderHeader(string set, string where, MySqlParameter[] parametros)
         {
-            clsLog clog = new clsLog();
             clsConexion cconexion = new clsConexion();
             cconexion.EjecutarConsulta("UPDATE sale_order_header SET " + set + " WHERE " + where, parametros, CommandType.Text);
 
@@ -67,7 +66,6 @@ namespace Entitis
             try
             {
                 clsConexion cconexion = new clsConexion();
-                clsLog clog = new clsLog();
                 string consulta = cconexion.TraeDataTable("select status_name from sale_order_tracking_history where sale_order_id =@sale_order_id and status_name =@status_name and tracking_number=@tracking_number order by date_created DESC LIMIT 1 ", new MySqlParameter[] {
                     new MySqlParameter("@sale_order_id", sale_order),
                     new MySqlParameter("@status_name", estatus),
@@ -90,7 +88,6 @@ namespace Entitis
         private void UpdShippingLabelInfo(string set, string where, MySqlParameter[] parametros)
         {
             clsConexion cconexion = new clsConexion();
-            clsLog clog = new clsLog();
             cconexion.EjecutarConsulta("update shipping_label_info SET " + set + " WHERE " + where, parametros, CommandType.Text);
         }
 
@@ -99,7 +96,6 @@ namespace Entitis
         public void AddSaleOrderTrackingHistory(string sale_order_id, string carrier_name, string tracking_number, string status_name, DateTime date_tracking)
         {
             clsConexion cconexion = new clsConexion();
-            clsLog clog = new clsLog();
             cconexion.EjecutarConsulta("INSERT INTO sale_order_tracking_history (sale_order_id, carrier_name, tracking_number, status_name, date_tracking, date_created) VALUES (@sale_order_id, @carrier_name, @tracking_number, @status_name, @date_tracking, NOW())", new MySqlParameter[] {
                 new MySqlParameter("@sale_order_id", sale_order_id),
                 new MySqlParameter("@carrier_name", carrier_name),

@@ -92,7 +92,6 @@ namespace Entitis.Model.Marketplace.mdlZentator
                 var request = new RestRequest(System.String.Empty, Method.GET);
                 request.AddHeader("Authorization", "Bearer " + Token);
                 IRestResponse response = client.Execute(request);
-                var resultado = response.Content;
                 var Info = JsonConvert.DeserializeObject<clsPedidoZentator>(response.Content);
                 return Info;
             }

@@ -16,7 +16,6 @@ namespace Entitis.Model.Paquetera.AMPM.Model
             Global_Conexion.clsLog clsLog = new Global_Conexion.clsLog();
             string result1 = string.Empty;
             string result2;
-            var result = String.Empty;
             try
             {
 

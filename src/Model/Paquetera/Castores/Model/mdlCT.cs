@@ -29,7 +29,6 @@ namespace Entitis.Model.Paquetera.Castores.Model
         public Entitis.Services.Castores.resposeStatusCastores StatusCastores(string tracking)
         {
             Global_Conexion.clsLog clsLog = new Global_Conexion.clsLog();
-            Global_Conexion.clsConexion conexion = new Global_Conexion.clsConexion();
 
             Login();
             string tracking_number = tracking.Substring(0, 11);

@@ -18,7 +18,6 @@ namespace Entitis.Model.Paquetera.CodigoEnvio.Model
             string authorization = string.Empty;
             Global_Conexion.clsConexion conexion = new Global_Conexion.clsConexion();
             Global_Conexion.clsLog clsLog = new Global_Conexion.clsLog();
-            RestClient cliente = new RestClient();
 
             string trackingSinDigitos = tracking.Substring(0, 8);
             try
