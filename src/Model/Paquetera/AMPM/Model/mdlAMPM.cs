@@ -14,18 +14,18 @@ namespace Entitis.Model.Paquetera.AMPM.Model
         {
             Global_Conexion.clsConexion conexion = new Global_Conexion.clsConexion();
             Global_Conexion.clsLog clsLog = new Global_Conexion.clsLog();
-            string result1 = string.Empty;
-            string result2;
+            string url = string.Empty;
+            string token;
             try
             {
 
-                result1 = conexion.TraeDataTable("SELECT `value` FROM m_configuration WHERE `name`='ENDPOINT_AMPM_TRACKING';", new MySqlParameter[0], CommandType.Text).Rows[0]["value"].ToString();
-                result2 = conexion.TraeDataTable("SELECT `value` FROM m_configuration WHERE `name`='TOKEN_AMPM';", new MySqlParameter[0], CommandType.Text).Rows[0]["value"].ToString();
+                url = conexion.TraeDataTable("SELECT `value` FROM m_configuration WHERE `name`='ENDPOINT_AMPM_TRACKING';", new MySqlParameter[0], CommandType.Text).Rows[0]["value"].ToString();
+                token = conexion.TraeDataTable("SELECT `value` FROM m_configuration WHERE `name`='TOKEN_AMPM';", new MySqlParameter[0], CommandType.Text).Rows[0]["value"].ToString();
                 int account = int.Parse(conexion.TraeDataTable("SELECT `value` FROM m_configuration WHERE `name`='ACCOUNT_AMPM';", new MySqlParameter[0], CommandType.Text).Rows[0]["value"].ToString());
 
                 Dictionary<string, string> headers = new Dictionary<string, string>
                 {
-                    { "Authorization","Basic " +result2  },
+                    { "Authorization","Basic " +token  },
                     { "Content-Type","application/json"},
                 };
 
@@ -44,7 +44,7 @@ namespace Entitis.Model.Paquetera.AMPM.Model
                 List<requestAMPM> requestAMPMs = new List<requestAMPM>();
 
                 requestAMPMs.Add(ampm);
-                IRestResponse mdlResponse = UtilsHerper.ApiHandler(result1, Method.POST, headers, null, JsonConvert.SerializeObject(requestAMPMs));
+                IRestResponse mdlResponse = UtilsHerper.ApiHandler(url, Method.POST, headers, null, JsonConvert.SerializeObject(requestAMPMs));
 
                 //creacion de objeto para devolver respuesta
                 List<responseAMPM> model = JsonConvert.DeserializeObject<List<responseAMPM>>(mdlResponse.Content);

@@ -27,15 +27,15 @@ namespace Entitis.Model.Paquetera.CodigoEnvio.Model
 
                 url = dtPBTracking.Rows[0]["value"].ToString();
 
-                DataTable dtPBIdGuia = conexion.TraeDataTable("SELECT `value` FROM m_configuration WHERE `name` = 'APPID_CODIGO_ENVIO'",
+                DataTable dtPBAppId = conexion.TraeDataTable("SELECT `value` FROM m_configuration WHERE `name` = 'APPID_CODIGO_ENVIO'",
                 new MySqlParameter[0], CommandType.Text);
 
-                appId = dtPBIdGuia.Rows[0]["value"].ToString();
+                appId = dtPBAppId.Rows[0]["value"].ToString();
 
-                DataTable dtPBTracking1 = conexion.TraeDataTable("SELECT `value` FROM m_configuration WHERE `name` = 'AUTHORIZATION_CODIGO_ENVIO'",
+                DataTable dtPBAuthorization = conexion.TraeDataTable("SELECT `value` FROM m_configuration WHERE `name` = 'AUTHORIZATION_CODIGO_ENVIO'",
                 new MySqlParameter[0], CommandType.Text);
 
-                authorization = dtPBTracking1.Rows[0]["value"].ToString();
+                authorization = dtPBAuthorization.Rows[0]["value"].ToString();
 
 
                 RestClient restClient = new RestClient(url + trackingSinDigitos + "?appId=" + appId);
@@ -44,9 +44,9 @@ namespace Entitis.Model.Paquetera.CodigoEnvio.Model
                 restRequest.AddHeader("Authorization", authorization);
                 restRequest.AddHeader("Content-Type", "application/json");
 
-                IRestResponse location = restClient.Execute(restRequest);
+                IRestResponse restResponse = restClient.Execute(restRequest);
 
-                ResponseCodigoEnvio RESPONSE = JsonConvert.DeserializeObject<ResponseCodigoEnvio>(location.Content);
+                ResponseCodigoEnvio RESPONSE = JsonConvert.DeserializeObject<ResponseCodigoEnvio>(restResponse.Content);
 
                 return RESPONSE;
 
