@@ -157,7 +157,6 @@ namespace Entitis
             }
         }
 
-        #region OK
         public string checkHeader(string sale_order_id, string tracking)
         {
             clsConexion cconexion = new clsConexion();
@@ -199,7 +198,6 @@ namespace Entitis
             string consulta = cconexion.TraeDataTable("SELECT count(*) as count FROM sale_order_tracking WHERE sale_order_id=@sale_order_id AND sale_order_status_id IN ('11')", new MySqlParameter[] { new MySqlParameter("@sale_order_id", sale_order_id) }, CommandType.Text).Rows[0]["count"].ToString();
             return consulta;
         }
-        #endregion
 
     }
 }
