@@ -1,10 +1,10 @@
 /*
  * Confirms delivery of an order with a marketplace and records the result locally. Login loads the
  * bearer token and the service's base URL from m_configuration into Token and Url, which both
- * ConfirmDelivered and GetOrder use, so Login must run first. ConfirmDelivered issues the delivery PUT and logs the reply through
- * clsLog. GetOrder fetches the order as a clsPedidoZentator. ActualizaEstatus uses that object to
- * update the order header, detail and tracking tables and to append a history row through
- * AddTrackingHistory_Status_.
+ * ConfirmDelivered and GetOrder use, so Login must run first. ConfirmDelivered issues the delivery
+ * PUT and logs the reply through clsLog. GetOrder fetches the order as a clsPedidoZentator.
+ * ActualizaEstatus uses that object to update the order header, detail and tracking tables and to
+ * append a history row through AddTrackingHistory_Status_.
  */
 using System;
 using System.Data;
